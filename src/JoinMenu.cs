@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
+using SelvaTo.Proto;
+
+/// <summary>
+/// Join screen holding URL and token fields, a connect button and a camera preview image.
+/// </summary>
+public class JoinMenu : MonoBehaviour
+{
+    public RawImage PreviewCamera;
+    public InputField URLField;
+    public InputField TokenField;
+    public Button ConnectButton;
+    private LocalVideoTrack m_PreviewTrack;
+
+    private void Start()
+    {
+        Debug.Log("JoinMenu.Start()");
+
+        this.ConnectButton.onClick.AddListener(
+            delegate ()
+            {
+
+            }
+        );
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members; callbacks use the REMOTE state reason enums instead.
+/// </summary>
+public class RTCStateReason
+{
+   
+}
