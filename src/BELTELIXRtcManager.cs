@@ -10,6 +10,7 @@ using Unity.WebRTC.Editor;
 #endif
 using Cysharp.Threading.Tasks;
 using SelvaTo.Proto;
+using UniSelvaTo;
 
 public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>, IRoomDelegate
 {
@@ -175,6 +176,7 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
             isDisConnectWait = true;
             await this.room.Disconnect();
             this.room.CleanupDisconnection();
+            this.RemoveAllParticipant();
             isConnect = false;
             isDisConnectWait = false;
         }
@@ -456,6 +458,7 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
 
                                 Texture videoView = this.localParticipantView.VideoView;
                                 Texture texture = videoStreamTrack.Texture;
+                                this.localParticipantView.VideoView = texture;
 
                                 UnityEngine.Rendering.GraphicsDeviceType currentDevice = UnityEngine.SystemInfo.graphicsDeviceType;
                                 Debug.Log($"graphicsDeviceType {currentDevice}");
@@ -494,6 +497,7 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
                                     if (this.remoteParticipantViews.TryGetValue(remoteParticipant, out ParticipantView participantView))
                                     {
                                         Texture videoView = participantView.VideoView;
+                                        participantView.VideoView = texture;
 
                                         Debug.Log($"RemoteParticipant wrapMode {texture.wrapMode}, {texture.wrapModeU}, {texture.wrapModeV}");
                                     }

@@ -1,5 +1,5 @@
 using AOT;
-using Selvato.Proto;
+using SelvaTo.Proto;
 using Unity.WebRTC;
 using UnityEngine;
 

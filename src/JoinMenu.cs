@@ -5,6 +5,8 @@ using UnityEngine.UI;
 using System.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
 using SelvaTo.Proto;
+using UniSelvaTo;
+using Unity.WebRTC;
 
 /// <summary>
 /// Join screen holding URL and token fields, a connect button and a camera preview image.
@@ -20,11 +22,15 @@ public class JoinMenu : MonoBehaviour
     private void Start()
     {
         Debug.Log("JoinMenu.Start()");
+        this.m_PreviewTrack = LocalVideoTrack.CreateWebCamCapturerTrack(new WebCamDevice());
+        this.PreviewCamera.texture = ((VideoStreamTrack)this.m_PreviewTrack.GetMediaTrack).Texture;
+        this.m_PreviewTrack.Start();
 
         this.ConnectButton.onClick.AddListener(
             delegate ()
             {
-
+                this.m_PreviewTrack.Stop();
+                BELTELIXRtcManager.Instance.ConnectRoom(this.URLField.text, this.TokenField.text);
             }
         );
     }

@@ -1,5 +1,6 @@
 using BELTELIXRtc;
 using SelvaTo.Proto;
+using UniSelvaTo;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,5 @@
 using Cysharp.Threading.Tasks;
-using Selvato.Proto;
+using SelvaTo.Proto;
 using UnityEngine;
 using Unity.WebRTC;
 
