@@ -109,12 +109,15 @@ public class RoomJobTests
         Until(() => joined.Count == 2);
         Assert.Equal(new[] { "fusion " + bob.Sid, "rtc " + bob.Sid }, joined.OrderBy(e => e));
         Assert.Equal(new[] { "local: alice", "bob" }, Tiles().Select(t => t.Identity.text));
+        bob.Publish(true, false);
+        Until(() => Manager.GetComponent<AudioSource>()?.isPlaying == true);
 
         string sid = bob.Sid;
         bob.Leave();
         Until(() => offline.Count == 2);
         Assert.Equal(new[] { "fusion " + sid, "rtc " + sid }, offline.OrderBy(e => e));
         Assert.Single(Tiles());
+        Assert.False(Manager.GetComponent<AudioSource>().isPlaying);
     });
 
     [Fact]

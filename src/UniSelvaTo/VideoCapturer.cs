@@ -54,7 +54,8 @@ namespace UniSelvaTo {
     }
 
     /// <summary>
-    /// Captures what a camera renders into its target texture, at the size of the capture options.
+    /// Captures what a camera renders into its target texture, at the size of the capture options. Unlike the
+    /// screen capturer it leaves the camera enabled: it may be the scene's main camera.
     /// </summary>
     public class WebCamCapturer : VideoCapturer {
         public readonly Camera Camera;

@@ -15,10 +15,6 @@ namespace Cysharp.Threading.Tasks {
             this.task = task;
         }
 
-        public static UniTask CompletedTask {
-            get { return default; }
-        }
-
         public TaskAwaiter GetAwaiter() {
             return (task ?? Task.CompletedTask).GetAwaiter();
         }

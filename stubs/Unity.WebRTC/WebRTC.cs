@@ -16,19 +16,13 @@ namespace Unity.WebRTC {
         Video
     }
 
-    public class MediaStreamTrack : IDisposable {
+    public class MediaStreamTrack {
         public string Id { get; } = Guid.NewGuid().ToString();
         public TrackKind Kind { get; }
         public bool Enabled { get; set; } = true;
 
         internal MediaStreamTrack(TrackKind kind) {
             Kind = kind;
-        }
-
-        public void Stop() {
-        }
-
-        public void Dispose() {
         }
     }
 
@@ -63,9 +57,6 @@ namespace Unity.WebRTC {
     public class MediaStream {
         public string Id { get; }
 
-        public MediaStream() : this(Guid.NewGuid().ToString()) {
-        }
-
         internal MediaStream(string id) {
             Id = id;
         }
@@ -93,9 +84,7 @@ namespace Unity.WebRTC {
 
     public enum RTCSdpType {
         Offer,
-        Pranswer,
-        Answer,
-        Rollback
+        Answer
     }
 
     public struct RTCSessionDescription {
@@ -103,12 +92,7 @@ namespace Unity.WebRTC {
         public string sdp;
     }
 
-    public struct RTCIceServer {
-        public string[] urls;
-    }
-
     public struct RTCConfiguration {
-        public RTCIceServer[] iceServers;
     }
 
     public class RTCIceCandidateInit {
@@ -140,7 +124,6 @@ namespace Unity.WebRTC {
     }
 
     public class AsyncOperationBase : IEnumerator {
-        public bool IsError { get; internal set; }
         public bool IsDone { get; } = true;
 
         public object Current {
@@ -165,7 +148,7 @@ namespace Unity.WebRTC {
     public delegate void DelegateOnIceCandidate(RTCIceCandidate candidate);
     public delegate void DelegateOnTrack(RTCTrackEvent e);
 
-    public class RTCPeerConnection : IDisposable {
+    public class RTCPeerConnection {
         private readonly List<RTCRtpSender> senders = new List<RTCRtpSender>();
         private readonly HashSet<string> receivedIds = new HashSet<string>();
         private string remoteOffer;
@@ -222,10 +205,6 @@ namespace Unity.WebRTC {
 
         public void Close() {
             senders.Clear();
-        }
-
-        public void Dispose() {
-            Close();
         }
 
         private void Receive(TrackKind kind, string streamId) {

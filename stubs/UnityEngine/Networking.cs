@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Networking (not served here): UnityWebRequest.Get does a real HTTP GET with HttpClient.
 using System;
 using System.Net.Http;
-using System.Threading.Tasks;
 
 namespace UnityEngine {
     public class AsyncOperation {
@@ -24,7 +23,7 @@ namespace UnityEngine.Networking {
         public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class UnityWebRequest : IDisposable {
+    public class UnityWebRequest {
         private static readonly HttpClient client = new HttpClient();
         private readonly Uri uri;
 
@@ -65,9 +64,6 @@ namespace UnityEngine.Networking {
                 error = e.Message;
             }
             operation.Complete();
-        }
-
-        public void Dispose() {
         }
     }
 }
