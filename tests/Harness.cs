@@ -82,13 +82,10 @@ public static class Harness
             manager.DisconnectRoom();
             Until(() => !manager.isConnect);
         }
-        foreach (Room room in rooms)
+        foreach (Room room in rooms.ToArray())
         {
-            Task left = room.Disconnect().AsTask();
-            Until(() => left.IsCompleted);
-            room.CleanupDisconnection();
+            Leave(room);
         }
-        rooms.Clear();
         foreach (GameObject gameObject in Object.FindObjectsOfType<GameObject>())
         {
             Object.Destroy(gameObject);
@@ -146,6 +143,14 @@ public static class Harness
         return Enumerable.Range(0, Manager.transform.childCount).Select(i => Manager.transform.GetChild(i).GetComponent<ParticipantView>()).ToArray();
     }
 
+    private static void Leave(Room room)
+    {
+        rooms.Remove(room);
+        Task left = room.Disconnect().AsTask();
+        Until(() => left.IsCompleted);
+        room.CleanupDisconnection();
+    }
+
     private static string Base64Url(string text)
     {
         return Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
@@ -191,10 +196,7 @@ public static class Harness
 
         public void Leave()
         {
-            rooms.Remove(Room);
-            Task left = Room.Disconnect().AsTask();
-            Until(() => left.IsCompleted);
-            Room.CleanupDisconnection();
+            Harness.Leave(Room);
         }
 
         public bool Has(string text)

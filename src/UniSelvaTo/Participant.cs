@@ -74,7 +74,7 @@ namespace UniSelvaTo {
 
         internal RemoteParticipant(Room room, ParticipantInfo info) : base(room, info) {
             foreach (TrackInfo track in info.Tracks) {
-                Tracks(track.Type == TrackType.Audio ? Track.Kind.Audio : Track.Kind.Video).Add(new RemoteTrackPublication(track));
+                Add(new RemoteTrackPublication(track));
             }
         }
 
@@ -90,7 +90,7 @@ namespace UniSelvaTo {
             foreach (TrackInfo track in left ? Enumerable.Empty<TrackInfo>() : info.Tracks) {
                 RemoteTrackPublication publication = GetPublication(track.Sid);
                 if (publication == null) {
-                    Tracks(track.Type == TrackType.Audio ? Track.Kind.Audio : Track.Kind.Video).Add(new RemoteTrackPublication(track));
+                    Add(new RemoteTrackPublication(track));
                 } else {
                     publication.UpdateMuted(this, track.Muted);
                 }
@@ -103,6 +103,10 @@ namespace UniSelvaTo {
                     }
                 }
             }
+        }
+
+        private void Add(RemoteTrackPublication publication) {
+            Tracks(publication.Kind).Add(publication);
         }
 
         private List<RemoteTrackPublication> Tracks(Track.Kind kind) {
