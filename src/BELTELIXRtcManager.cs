@@ -177,6 +177,7 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
             await this.room.Disconnect();
             this.room.CleanupDisconnection();
             this.RemoveAllParticipant();
+            this.StopCoroutine(this.videoUpdateCoroutine);
             isConnect = false;
             isDisConnectWait = false;
         }
@@ -535,7 +536,7 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
                                     return;
                                 }
                                 Debug.Log("rtcTrackEvent audioTrack " + track.sid);
-                                AudioSource audioSourceTemp = gameObject.GetComponent<AudioSource>();
+                                AudioSource audioSourceTemp = Array.Find(gameObject.GetComponents<AudioSource>(), s => !this.room.remoteAudioSources.ContainsValue(s));
                                 if (!audioSourceTemp)
                                 {
                                     audioSourceTemp = gameObject.AddComponent<AudioSource>();
@@ -621,6 +622,7 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
                                 if (this.room.remoteAudioSources.TryGetValue(track.sid, out AudioSource audioSourceTemp))
                                 {
                                     audioSourceTemp.Stop();
+                                    this.room.remoteAudioSources.Remove(track.sid);
                                 }
                             }
                             break;

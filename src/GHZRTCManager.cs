@@ -10,8 +10,8 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
 {
     RawImage rtcRawImage;
     ParticipantView participantView;
-    // Start is called before the first frame update
-    void Start()
+    // OnEnable runs on every enable, so the subscriptions that OnDisable removes come back
+    void OnEnable()
     {
         participantView = null;
         RTCManager.OnRemoteAudioStateChanged += RemoteAudioStateChanged;
@@ -42,7 +42,7 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
     }
 
     /// <summary>
-    /// Removes the Start subscriptions so the static events keep no reference to this component.
+    /// Removes the OnEnable subscriptions so the static events keep no reference to this component.
     /// </summary>
     private void OnDisable()
     {
@@ -146,9 +146,10 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
     /// </summary>
     public void SetVideoFrame(RawImage rawImage, string uid = null)
     {
-        // Stored even when no sid matches, so Update still controls its visibility; if several
-        // match, the last one wins.
+        // Stored even when no sid matches, so Update hides it then; if several match, the last
+        // one wins.
         rtcRawImage = rawImage;
+        participantView = null;
         foreach (var remoteParticipant in SingletonMono<BELTELIXRtcManager>.Instance.remoteParticipantViews.Keys)
         {
             Debug.Log("PRINELOR ===> SID " + remoteParticipant.sid + "    " + uid);

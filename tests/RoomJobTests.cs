@@ -197,6 +197,17 @@ public class RoomJobTests
         var remote = (RemoteParticipant)RTCManager.Instance.QuesUser(bob.Sid);
         Assert.Same(source, remote.Room.remoteAudioSources[remote.audioTracks[0].sid]);
         Assert.Equal(new[] { "local: alice", "bob" }, Tiles().Select(t => t.Identity.text));
+
+        // A second voice plays on a source of its own, and goes on when the first one leaves.
+        var carol = new Peer("carol");
+        carol.Publish(true, false);
+        Until(() => audio.Contains(carol.Sid + " REMOTE_AUDIO_REASON_REMOTE_UNMUTED"));
+        var other = (RemoteParticipant)RTCManager.Instance.QuesUser(carol.Sid);
+        AudioSource otherSource = other.Room.remoteAudioSources[other.audioTracks[0].sid];
+        Assert.NotSame(source, otherSource);
+        bob.Leave();
+        Until(() => !source.isPlaying);
+        Assert.True(otherSource.isPlaying);
     });
 
     [Fact]
@@ -226,6 +237,12 @@ public class RoomJobTests
         EngineLoop.Step();
         Assert.True(fusionImage.gameObject.activeSelf);
         Assert.Same(view.VideoView, fusionImage.texture);
+        // An image for a sid nobody has shows no one's video.
+        var otherImage = new GameObject("other raw").AddComponent<RawImage>();
+        GHZRTCFusionManager.Instance.SetVideoFrame(otherImage, "PA_nobody");
+        EngineLoop.Step();
+        Assert.False(otherImage.gameObject.activeSelf);
+        GHZRTCFusionManager.Instance.SetVideoFrame(fusionImage, bob.Sid);
 
         GHZRTCFusionManager.Instance.LeaveRoom();
         EngineLoop.Step();

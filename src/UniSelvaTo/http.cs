@@ -12,7 +12,7 @@ namespace UniSelvaTo {
             // The fetch runs through the given queue; Unwrap flattens the nested UniTask so
             // callers await the text directly.
             return queue.Async<UniTask<string>>(async () => {
-                var request = UnityWebRequest.Get(url);
+                using var request = UnityWebRequest.Get(url);
                 await request.SendWebRequest();
                 // Any non-success result throws with Unity's error message.
                 if (request.result != UnityWebRequest.Result.Success) {

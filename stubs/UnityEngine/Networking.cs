@@ -23,7 +23,7 @@ namespace UnityEngine.Networking {
         public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class UnityWebRequest {
+    public class UnityWebRequest : IDisposable {
         private static readonly HttpClient client = new HttpClient();
         private readonly Uri uri;
 
@@ -64,6 +64,10 @@ namespace UnityEngine.Networking {
                 error = e.Message;
             }
             operation.Complete();
+        }
+
+        // The stand-in holds no native buffers to free.
+        public void Dispose() {
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not served here): the UnityEngine members this project calls, and the engine's
-// own part in their plainest working form: Awake on AddComponent, one frame step (EngineLoop.Step) in place of the
-// player loop, Instantiate of a hierarchy, Destroy, Camera.main. Nothing is rendered.
+// own part in their plainest working form: Awake and OnEnable on AddComponent, one frame step (EngineLoop.Step) in
+// place of the player loop, Instantiate of a hierarchy, Destroy, Camera.main. Nothing is rendered.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -105,11 +105,16 @@ namespace UnityEngine {
             component.gameObject = this;
             components.Add(component);
             component.Call("Awake");
+            component.Call("OnEnable");
             return component;
         }
 
         public T GetComponent<T>() {
             return components.OfType<T>().FirstOrDefault();
+        }
+
+        public T[] GetComponents<T>() {
+            return components.OfType<T>().ToArray();
         }
 
         internal GameObject CloneInto(Dictionary<Object, Object> map) {
