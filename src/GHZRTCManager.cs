@@ -56,14 +56,14 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
     /// </summary>
     public void CreateRoom(string host = null, string token = null)
     {
-        SingletonMono<BELTELIXRtcManager>.Instance.ConnectRoom("https://" + host, token, true, true);
+        BELTELIXRtcManager.Instance.ConnectRoom("https://" + host, token, true, true);
     }
     /// <summary>
     /// 加入房间，指定房间号
     /// </summary>
     public void JoinedRoom(string roomId, string host = null, string token = null)
     {
-        SingletonMono<BELTELIXRtcManager>.Instance.ConnectRoom("https://" + host, token, true, true);
+        BELTELIXRtcManager.Instance.ConnectRoom("https://" + host, token, true, true);
     }
     /// <summary>
     /// 退出房间
@@ -72,19 +72,19 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
     {
         // Cleared before disconnecting so Update hides the RawImage from the next frame.
         participantView = null;
-        SingletonMono<BELTELIXRtcManager>.Instance.DisconnectRoom();
+        BELTELIXRtcManager.Instance.DisconnectRoom();
     }
     /// <summary>
     /// 关闭自己的麦克风
     /// </summary>
     public void MuteLocalAudioStream(bool state)
     {
-        SingletonMono<BELTELIXRtcManager>.Instance.OnMicrophone(state);
+        BELTELIXRtcManager.Instance.OnMicrophone(state);
     }
     //本地视频开关
     public void MuteLocalVideoStream(bool state)
     {
-        SingletonMono<BELTELIXRtcManager>.Instance.OnWebCam(state);
+        BELTELIXRtcManager.Instance.OnWebCam(state);
     }
     /// <summary>
     /// 关闭他人的麦克风
@@ -93,7 +93,7 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
     {
         // Sends a mute request for every audio track of each participant whose sid equals uid; if
         // none match, nothing is sent.
-        foreach (var remoteParticipant in SingletonMono<BELTELIXRtcManager>.Instance.remoteParticipantViews.Keys)
+        foreach (var remoteParticipant in BELTELIXRtcManager.Instance.remoteParticipantViews.Keys)
         {
             if (remoteParticipant.sid == uid && remoteParticipant.audioTracks.Count > 0)
             {
@@ -113,7 +113,7 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
     /// </summary>
     public void MuteRemoteVideoStream(bool state, string uid = null)
     {
-        foreach (var remoteParticipant in SingletonMono<BELTELIXRtcManager>.Instance.remoteParticipantViews.Keys)
+        foreach (var remoteParticipant in BELTELIXRtcManager.Instance.remoteParticipantViews.Keys)
         {
             if (remoteParticipant.sid == uid && remoteParticipant.videoTracks.Count > 0)
             {
@@ -131,13 +131,13 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
     /// </summary>
     public void SetVideoFrame(MeshRenderer mesh, string uid = null)
     {
-        foreach (var remoteParticipant in SingletonMono<BELTELIXRtcManager>.Instance.remoteParticipantViews.Keys)
+        foreach (var remoteParticipant in BELTELIXRtcManager.Instance.remoteParticipantViews.Keys)
         {
             if (remoteParticipant.sid == uid)
             {
                 // Renderer.material gives this renderer its own material instance, so other
                 // objects sharing the material keep their texture.
-                mesh.material.mainTexture = SingletonMono<BELTELIXRtcManager>.Instance.remoteParticipantViews[remoteParticipant].VideoView;
+                mesh.material.mainTexture = BELTELIXRtcManager.Instance.remoteParticipantViews[remoteParticipant].VideoView;
             }
         }
     }
@@ -150,36 +150,36 @@ public class GHZRTCManager : BELTELIXRtc.SingletonMono<GHZRTCManager>
         // one wins.
         rtcRawImage = rawImage;
         participantView = null;
-        foreach (var remoteParticipant in SingletonMono<BELTELIXRtcManager>.Instance.remoteParticipantViews.Keys)
+        foreach (var remoteParticipant in BELTELIXRtcManager.Instance.remoteParticipantViews.Keys)
         {
             Debug.Log("PRINELOR ===> SID " + remoteParticipant.sid + "    " + uid);
             if (remoteParticipant.sid == uid)
             {
                 Debug.Log("PRINELOR ===> ShowViewRawImage");
-                rawImage.texture = SingletonMono<BELTELIXRtcManager>.Instance.remoteParticipantViews[remoteParticipant].VideoView;
+                rawImage.texture = BELTELIXRtcManager.Instance.remoteParticipantViews[remoteParticipant].VideoView;
 
-                participantView = SingletonMono<BELTELIXRtcManager>.Instance.remoteParticipantViews[remoteParticipant];
+                participantView = BELTELIXRtcManager.Instance.remoteParticipantViews[remoteParticipant];
             }
         }
     }
     //监听远端音频状态
     public void RemoteAudioStateChanged(string uid, REMOTE_AUIDO_STATE_REASON_RTC state)
     {
-        SingletonMono<GHZRTCFusionManager>.Instance.RemoteAudioStateChanged(uid, state);
+        GHZRTCFusionManager.Instance.RemoteAudioStateChanged(uid, state);
     }
     //监听远端视频状态
     public void RemoteVideoStateChanged(string uid, REMOTE_VIDEO_STATE_REASON_RTC state)
     {
-        SingletonMono<GHZRTCFusionManager>.Instance.RemoteVideoStateChanged(uid, state);
+        GHZRTCFusionManager.Instance.RemoteVideoStateChanged(uid, state);
     }
     //监听userId加入房间 userId
     public void UserJoined(string uid)
     {
-        SingletonMono<GHZRTCFusionManager>.Instance.UserJoined(uid);
+        GHZRTCFusionManager.Instance.UserJoined(uid);
     }
     //监听userId退出房间
     public void UserOffline(string uid)
     {
-        SingletonMono<GHZRTCFusionManager>.Instance.UserOffline(uid);
+        GHZRTCFusionManager.Instance.UserOffline(uid);
     }
 }
