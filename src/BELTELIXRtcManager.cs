@@ -457,9 +457,7 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
                                     return;
                                 }
 
-                                Texture videoView = this.localParticipantView.VideoView;
-                                Texture texture = videoStreamTrack.Texture;
-                                this.localParticipantView.VideoView = texture;
+                                this.localParticipantView.VideoView = videoStreamTrack.Texture;
 
                                 UnityEngine.Rendering.GraphicsDeviceType currentDevice = UnityEngine.SystemInfo.graphicsDeviceType;
                                 Debug.Log($"graphicsDeviceType {currentDevice}");
@@ -497,7 +495,6 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
                                     }
                                     if (this.remoteParticipantViews.TryGetValue(remoteParticipant, out ParticipantView participantView))
                                     {
-                                        Texture videoView = participantView.VideoView;
                                         participantView.VideoView = texture;
 
                                         Debug.Log($"RemoteParticipant wrapMode {texture.wrapMode}, {texture.wrapModeU}, {texture.wrapModeV}");
