@@ -442,9 +442,9 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
         {
             case Track.Kind.Video:
                 {
-                    if(track.GetMediaTrack is not VideoStreamTrack videoStreamTrack)
+                    if(track.MediaTrack is not VideoStreamTrack videoStreamTrack)
                     {
-                        Debug.Log($"track.GetMediaTrack.GetType() {track.GetMediaTrack.GetType()}");
+                        Debug.Log($"track.MediaTrack.GetType() {track.MediaTrack.GetType()}");
                         return;
                     }
                     switch (participant)
@@ -527,9 +527,9 @@ public class BELTELIXRtcManager : BELTELIXRtc.SingletonMono<BELTELIXRtcManager>,
                             break;
                         case RemoteParticipant _:
                             {
-                                if (track.GetMediaTrack is not AudioStreamTrack audioStreamTrack)
+                                if (track.MediaTrack is not AudioStreamTrack audioStreamTrack)
                                 {
-                                    Debug.Log($"track.GetMediaTrack.GetType() {track.GetMediaTrack.GetType()}");
+                                    Debug.Log($"track.MediaTrack.GetType() {track.MediaTrack.GetType()}");
                                     return;
                                 }
                                 Debug.Log("rtcTrackEvent audioTrack " + track.sid);

@@ -23,7 +23,7 @@ public class JoinMenu : MonoBehaviour
     {
         Debug.Log("JoinMenu.Start()");
         this.m_PreviewTrack = LocalVideoTrack.CreateWebCamCapturerTrack(new WebCamDevice());
-        this.PreviewCamera.texture = ((VideoStreamTrack)this.m_PreviewTrack.GetMediaTrack).Texture;
+        this.PreviewCamera.texture = ((VideoStreamTrack)this.m_PreviewTrack.MediaTrack).Texture;
         this.m_PreviewTrack.Start();
 
         this.ConnectButton.onClick.AddListener(

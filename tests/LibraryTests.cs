@@ -38,7 +38,7 @@ public class LibraryTests
         LocalVideoTrack screen = LocalVideoTrack.CreateScreenCapturerTrack(screenCamera, options: new ScreenShareCaptureOptions(new Dimensions(640, 360), 15));
         var events = new CapturerEvents();
         screen.Capturer.delegates.Add(events);
-        Assert.Same(screenCamera.targetTexture, ((VideoStreamTrack)screen.GetMediaTrack).Texture);
+        Assert.Same(screenCamera.targetTexture, ((VideoStreamTrack)screen.MediaTrack).Texture);
         Assert.Equal(640, screenCamera.targetTexture.width);
 
         Assert.True(screen.Start().AsTask().Result);
@@ -52,7 +52,7 @@ public class LibraryTests
         LocalVideoTrack webCam = LocalVideoTrack.CreateWebCamCapturerTrack(new WebCamDevice());
         var webCamEvents = new CapturerEvents();
         webCam.Capturer.delegates.Add(webCamEvents);
-        Assert.Same(Camera.main.targetTexture, ((VideoStreamTrack)webCam.GetMediaTrack).Texture);
+        Assert.Same(Camera.main.targetTexture, ((VideoStreamTrack)webCam.MediaTrack).Texture);
         Assert.True(webCam.Start().AsTask().Result);
         Assert.True(webCam.Stop().AsTask().Result);
         Assert.Equal(new[] { "Started", "1280x720", "Stopped", "none" }, webCamEvents.Told);

@@ -26,10 +26,6 @@ namespace UniSelvaTo {
         public string sid { get; internal set; }
         public MediaStreamTrack MediaTrack { get; protected set; }
 
-        public MediaStreamTrack GetMediaTrack {
-            get { return MediaTrack; }
-        }
-
         internal Track(string name, Kind kind, Source source, MediaStreamTrack track) {
             this.name = name;
             this.kind = kind;
