@@ -114,7 +114,7 @@ namespace UniSelvaTo {
             }
             publication.Track = publication.Kind == Track.Kind.Audio
                 ? new AudioTrack(publication.name, Track.Kind.Audio, Track.Source.Microphone, e.Track)
-                : (Track)new RemoteVideoTrack(publication.name, Track.Kind.Video, Track.Source.Camera, e.Track);
+                : new RemoteVideoTrack(publication.name, Track.Kind.Video, Track.Source.Camera, e.Track);
             publication.Track.sid = publication.sid;
             roomDelegate.DidSubscribe(this, participant, publication, publication.Track);
         }
